@@ -46,6 +46,15 @@ namespace WebApplication3 {
         protected global::System.Web.UI.WebControls.TextBox txID;
         
         /// <summary>
+        /// Button1 control.
+        /// </summary>
+        /// <remarks>
+        /// Auto-generated field.
+        /// To modify move field declaration from designer file to code-behind file.
+        /// </remarks>
+        protected global::System.Web.UI.WebControls.Button Button1;
+        
+        /// <summary>
         /// Label2 control.
         /// </summary>
         /// <remarks>
