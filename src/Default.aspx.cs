@@ -70,7 +70,6 @@ namespace WebApplication3
             btnModificar.Visible = false;
             btnCancelar.Visible = false;
             formstate(false,0);
-            lblResultado.Text = "";
         }
 
         /// <summary>
@@ -186,7 +185,14 @@ namespace WebApplication3
 
         protected void btnEliminar_Click(object sender, EventArgs e)
         {
-            
+            try
+            {
+                eliminar_Empleado(Convert.ToInt16(txID.Text));
+            }
+            catch (Exception ex)
+            {
+                lblResultado.Text = ex.Message;
+            }
         }
 
         /// <summary>
