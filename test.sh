@@ -1,0 +1,15 @@
+#!/usr/bin/env bash
+# Builds and tests on a new database: starts the program (start.sh) on empleados_prueba, waits for
+# the page, runs the tests in tests/ and stops what start.sh started.
+set -e
+cd "$(dirname "$0")"
+pg_ctlcluster 15 main start 2>/dev/null || true
+dropdb --if-exists empleados_prueba 2>/dev/null || true
+DB=empleados_prueba ./start.sh &
+trap 'kill $! 2>/dev/null; wait' EXIT
+for i in $(seq 300); do
+    kill -0 $! || exit 1
+    curl -sf -o /dev/null http://127.0.0.1:8080/Default.aspx && break
+    sleep 1
+done
+dotnet test tests
