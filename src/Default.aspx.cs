@@ -70,6 +70,7 @@ namespace WebApplication3
             btnModificar.Visible = false;
             btnCancelar.Visible = false;
             formstate(false,0);
+            lblResultado.Text = "";
         }
 
         /// <summary>
@@ -152,9 +153,10 @@ namespace WebApplication3
 
                 // Both the ID and department value must fit in Int16 or the conversion throws
                 // before any database call.
-                lblResultado.Text = empleado.InsertEmpleados(Convert.ToInt16(txID.Text), Nombre.Text, ApPaterno.Text , ApMaterno.Text , Money.Text , st_date , Convert.ToInt16(st_departamento));
+                String mensaje = empleado.InsertEmpleados(Convert.ToInt16(txID.Text), Nombre.Text, ApPaterno.Text , ApMaterno.Text , Money.Text , st_date , Convert.ToInt16(st_departamento));
 
                 init();
+                lblResultado.Text = mensaje;
             }
             catch (Exception ex) {
                 lblResultado.Text = ex.Message;
@@ -172,9 +174,10 @@ namespace WebApplication3
                 String st_date = Calendar1.SelectedDate.ToShortDateString();
                 String st_departamento = DropDownList1.SelectedValue;
 
-                lblResultado.Text = empleado.ModificarEmpleados(Convert.ToInt16(txID.Text), Nombre.Text, ApPaterno.Text, ApMaterno.Text, Money.Text, st_date, Convert.ToInt16(st_departamento));
+                String mensaje = empleado.ModificarEmpleados(Convert.ToInt16(txID.Text), Nombre.Text, ApPaterno.Text, ApMaterno.Text, Money.Text, st_date, Convert.ToInt16(st_departamento));
 
                 init();
+                lblResultado.Text = mensaje;
             }
             catch (Exception ex)
             {
@@ -203,8 +206,9 @@ namespace WebApplication3
             try
             {
                 clsEmpleado empleado = new clsEmpleado();
-                lblResultado.Text = empleado.EliminarEmpleado(id);
+                String mensaje = empleado.EliminarEmpleado(id);
                 init();
+                lblResultado.Text = mensaje;
             }
             catch (Exception ex)
             {

@@ -123,9 +123,11 @@ public class PaginaTests
         await Crear(161);
         var pagina = await new Pagina().Abrir();
         await pagina.Pulsar("btnNuevo");
-        await pagina.Pulsar("btnCancelar", ("txID", "162"), ("Nombre", "Nadie"));
+        await pagina.Pulsar("btnCrear", ("txID", "162"), ("Nombre", "Nadie"), ("Money", ""));
+        await pagina.Pulsar("btnCancelar");
         Assert.NotNull(pagina.Fila(161));
         Assert.False(pagina.Muestra("btnCancelar"));
+        Assert.Equal("", pagina.Resultado);
 
         await pagina.Pulsar("btnNuevo");
         Assert.Equal(("", ""), (pagina.Campo("txID"), pagina.Campo("Nombre")));
