@@ -115,32 +115,34 @@ static class SqlServer
             string nombre = Encoding.Unicode.GetString(m, p + 1, m[p] * 2);
             p += 1 + m[p] * 2;
             byte estado = m[p++];
-            int inicio = p;
+            byte[] info;
             object? valor;
-            switch (m[p++])
+            switch (m[p])
             {
                 case 0x26: // INTN
                 case 0x6D: // FLTN
-                    p++;
+                    info = m[p..(p + 2)];
+                    p += 2;
                     int n = m[p++];
                     valor = n == 0 ? null
-                        : m[inicio] == 0x6D ? (n == 4 ? BitConverter.ToSingle(m, p) : BitConverter.ToDouble(m, p))
+                        : info[0] == 0x6D ? (n == 4 ? BitConverter.ToSingle(m, p) : BitConverter.ToDouble(m, p))
                         : n switch { 1 => m[p], 2 => BitConverter.ToInt16(m, p), 4 => BitConverter.ToInt32(m, p), _ => BitConverter.ToInt64(m, p) };
                     p += n;
                     break;
                 case 0xE7: // NVARCHAR
                 case 0xA7: // BIGVARCHR
-                    p += 7;
+                    info = m[p..(p + 8)];
+                    p += 8;
                     int bytes = BitConverter.ToUInt16(m, p);
                     p += 2;
                     if (bytes == 0xFFFF) { valor = null; break; }
-                    valor = (m[inicio] == 0xE7 ? Encoding.Unicode : cp1252).GetString(m, p, bytes);
+                    valor = (info[0] == 0xE7 ? Encoding.Unicode : cp1252).GetString(m, p, bytes);
                     p += bytes;
                     break;
                 default:
-                    throw new InvalidDataException($"TDS type {m[inicio]:X2} of {nombre} is not handled");
+                    throw new InvalidDataException($"TDS type {m[p]:X2} of {nombre} is not handled");
             }
-            parametros.Add(new Parametro(nombre, estado, m[inicio..(m[inicio] == 0x26 || m[inicio] == 0x6D ? inicio + 2 : inicio + 8)], valor));
+            parametros.Add(new Parametro(nombre, estado, info, valor));
         }
 
         var (ms, w) = Nuevo();
