@@ -224,7 +224,7 @@ static class SqlServer
         tipo == typeof(int) || tipo == typeof(short) ? [0x26, 4]
         : tipo == typeof(long) ? [0x26, 8]
         : tipo == typeof(double) || tipo == typeof(float) || tipo == typeof(decimal) ? [0x6D, 8]
-        : tipo == typeof(DateTime) ? [0x6F, 8]
+        : tipo == typeof(DateTime) || tipo == typeof(DateOnly) ? [0x6F, 8]
         : [0xE7, 0x40, 0x1F, .. Intercalacion];
 
     static void Valor(BinaryWriter w, byte[] tipo, object? valor)
@@ -240,7 +240,7 @@ static class SqlServer
                 w.Write((byte)8); w.Write(Convert.ToDouble(valor));
                 break;
             case 0x6F when valor != null:
-                var fecha = (DateTime)valor;
+                var fecha = valor is DateOnly dia ? dia.ToDateTime(TimeOnly.MinValue) : (DateTime)valor;
                 w.Write((byte)8);
                 w.Write((fecha.Date - new DateTime(1900, 1, 1)).Days);
                 w.Write((uint)Math.Round(fecha.TimeOfDay.TotalMilliseconds * 0.3));
