@@ -21,8 +21,7 @@ mkdir -p run
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 trap exit INT TERM
 dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 1433 "Host=/var/run/postgresql;Database=$DB;Username=$(id -un)" &
-# The page sends birth dates as this culture's short date (MM/dd/yyyy), as PostgreSQL reads them.
-LANG=C.UTF-8 fastcgi-mono-server4 /applications=/:"$PWD/src" /socket=tcp:127.0.0.1:9000 &
+fastcgi-mono-server4 /applications=/:"$PWD/src" /socket=tcp:127.0.0.1:9000 &
 nginx -p "$PWD" -c nginx.conf &
 echo "Serving http://127.0.0.1:8080/Default.aspx"
 wait

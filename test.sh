@@ -5,7 +5,8 @@ set -e
 cd "$(dirname "$0")"
 pg_ctlcluster 15 main start 2>/dev/null || true
 dropdb --if-exists empleados_prueba 2>/dev/null || true
-DB=empleados_prueba ./start.sh &
+# The page runs in a culture whose short dates put the day first (es-MX: dd/MM/yyyy).
+LANG=es_MX.UTF-8 DB=empleados_prueba ./start.sh &
 trap 'kill $! 2>/dev/null; wait' EXIT
 for i in $(seq 300); do
     kill -0 $! || exit 1

@@ -25,6 +25,10 @@ class Pagina
         Leer(await respuesta.Content.ReadAsStringAsync());
     }
 
+    // A click on a day of the calendar's month: its postback argument counts days from 2000-01-01.
+    public Task Elegir(DateTime fecha) =>
+        Pulsar("__EVENTTARGET", ("__EVENTTARGET", "Calendar1"), ("__EVENTARGUMENT", (fecha - new DateTime(2000, 1, 1)).Days.ToString()));
+
     void Leer(string html)
     {
         Html = html;

@@ -5,11 +5,16 @@ using Xunit;
 public class PaginaTests
 {
     const string Conversion = "Input string was not in a correct format.";
+    // test.sh serves the page in es-MX, whose short dates put the day first. Days of the calendar's
+    // month (today's) above 12, so that such a date can't pass as month-first.
+    const string FechaCorta = "dd/MM/yyyy";
+    static readonly DateTime Dia20 = DateTime.Today.AddDays(20 - DateTime.Today.Day), Dia25 = Dia20.AddDays(5);
 
-    static async Task<Pagina> Crear(int clave, string nombre = "Ana", string sueldo = "1500.5", string departamento = "2")
+    static async Task<Pagina> Crear(int clave, string nombre = "Ana", string sueldo = "1500.5", string departamento = "2", DateTime? fecha = null)
     {
         var pagina = await new Pagina().Abrir();
         await pagina.Pulsar("btnNuevo");
+        if (fecha != null) await pagina.Elegir(fecha.Value);
         await pagina.Pulsar("btnCrear", ("txID", clave.ToString()), ("Nombre", nombre), ("ApPaterno", "López"),
             ("ApMaterno", "Ruiz"), ("Money", sueldo), ("DropDownList1", departamento));
         return pagina;
@@ -21,7 +26,7 @@ public class PaginaTests
         await Crear(101, "Lista");
         var pagina = await new Pagina().Abrir();
 
-        Assert.Equal(new[] { "101", "Lista", "López", "Ruiz", "1500.5", DateTime.Today.ToString("MM/dd/yyyy"), "2" }, pagina.Fila(101)![..7]);
+        Assert.Equal(new[] { "101", "Lista", "López", "Ruiz", "1500.5", DateTime.Today.ToString(FechaCorta), "2" }, pagina.Fila(101)![..7]);
         Assert.True(pagina.Muestra("btnNuevo"));
         Assert.False(pagina.Muestra("txID") || pagina.Muestra("btnCrear") || pagina.Muestra("btnModificar") || pagina.Muestra("btnCancelar"));
     }
@@ -63,6 +68,10 @@ public class PaginaTests
         Assert.Equal("Empleado 121 registrado.", pagina.Resultado);
         Assert.Equal("Primera", pagina.Fila(121)![1]);
 
+        pagina = await Crear(123, fecha: Dia20);
+        Assert.Equal("Empleado 123 registrado.", pagina.Resultado);
+        Assert.Equal(Dia20.ToString(FechaCorta), pagina.Fila(123)![5]);
+
         pagina = await Crear(121, "Segunda");
         Assert.Equal("La clave 121 ya está registrada; no se insertó el empleado.", pagina.Resultado);
         Assert.Equal("Primera", pagina.Fila(121)![1]);
@@ -85,10 +94,11 @@ public class PaginaTests
         Assert.False(pagina.Muestra("txID") || pagina.Muestra("gvDatos"));
         Assert.True(pagina.Muestra("btnModificar"));
 
+        await pagina.Elegir(Dia25);
         await pagina.Pulsar("btnModificar", ("Nombre", "Carla"), ("Money", "2500.75"), ("DropDownList1", "4"));
         Assert.Equal("Empleado 131 modificado.", pagina.Resultado);
         var fila = pagina.Fila(131)!;
-        Assert.Equal(("Carla", "2500.75", "4"), (fila[1], fila[4], fila[6]));
+        Assert.Equal(("Carla", "2500.75", Dia25.ToString(FechaCorta), "4"), (fila[1], fila[4], fila[5], fila[6]));
     }
 
     [Fact]

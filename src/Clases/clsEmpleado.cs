@@ -65,10 +65,10 @@ namespace WebApplication3.Clases
                 // differently by locale; bad text throws FormatException.
                 sqlCommand.Parameters.Add(new SqlParameter("@Sueldo", Convert.ToDouble(Convert.ToDouble(stMon))));
                 String fecha = stDate;
-                // This parse only checks that the string is a date and throws otherwise; the
-                // string itself, not dt, is what gets sent.
+                // Parsed in the culture that wrote the string; dt, not the string, is what gets
+                // sent, so the database's own date order doesn't matter. Bad text throws.
                 DateTime dt = Convert.ToDateTime(fecha);
-                sqlCommand.Parameters.Add(new SqlParameter("@FecNac", fecha));
+                sqlCommand.Parameters.Add(new SqlParameter("@FecNac", dt));
                 sqlCommand.Parameters.Add(new SqlParameter("@Departamento", stDp));
                 // Output parameter of at most 100 varchar characters; longer messages from the
                 // procedure are cut to that size.
@@ -111,7 +111,7 @@ namespace WebApplication3.Clases
                 sqlCommand.Parameters.Add(new SqlParameter("@Sueldo", Convert.ToDouble(Convert.ToDouble(stMon))));
                 String fecha=stDate;
                 DateTime dt = Convert.ToDateTime(fecha);
-                sqlCommand.Parameters.Add(new SqlParameter("@FecNac", fecha));
+                sqlCommand.Parameters.Add(new SqlParameter("@FecNac", dt));
                 sqlCommand.Parameters.Add(new SqlParameter("@Departamento", stDp));
                 sqlParameter = new SqlParameter();
                 sqlParameter.ParameterName = "@cMensaje";

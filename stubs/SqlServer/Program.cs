@@ -121,10 +121,13 @@ static class SqlServer
             {
                 case 0x26: // INTN
                 case 0x6D: // FLTN
+                case 0x6F: // DATETIMN: days since 1900, then 1/300 s; sent as ISO text
                     info = m[p..(p + 2)];
                     p += 2;
                     int n = m[p++];
                     valor = n == 0 ? null
+                        : info[0] == 0x6F ? new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(m, p))
+                            .AddMilliseconds(Math.Round(BitConverter.ToUInt32(m, p + 4) / 0.3)).ToString("yyyy-MM-dd HH:mm:ss.fff")
                         : info[0] == 0x6D ? (n == 4 ? BitConverter.ToSingle(m, p) : BitConverter.ToDouble(m, p))
                         : n switch { 1 => m[p], 2 => BitConverter.ToInt16(m, p), 4 => BitConverter.ToInt32(m, p), _ => BitConverter.ToInt64(m, p) };
                     p += n;
