@@ -12,7 +12,9 @@ if [ -n "$faltan" ]; then
 fi
 dotnet build src -nologo -v q
 dotnet build stubs/SqlServer -nologo -v q
-pg_ctlcluster 15 main start 2>/dev/null || true
+# A cluster stopped uncleanly may leave its socket lock file naming a process that lives again,
+# and PostgreSQL would then refuse to start.
+pg_isready -q || { rm -f /var/run/postgresql/.s.PGSQL.5432.lock; pg_ctlcluster 15 main start; }
 runuser -u postgres -- psql -qc "CREATE ROLE \"$(id -un)\" SUPERUSER LOGIN" 2>/dev/null || true
 if createdb "$DB" 2>/dev/null; then
     psql -q -v ON_ERROR_STOP=1 -d "$DB" -f db/schema.sql

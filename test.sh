@@ -3,8 +3,10 @@
 # the page, runs the tests in tests/ and stops what start.sh started.
 set -e
 cd "$(dirname "$0")"
-pg_ctlcluster 15 main start 2>/dev/null || true
-dropdb --if-exists empleados_prueba 2>/dev/null || true
+if command -v pg_isready >/dev/null; then
+    pg_isready -q || { rm -f /var/run/postgresql/.s.PGSQL.5432.lock; pg_ctlcluster 15 main start; }
+    runuser -u postgres -- dropdb --if-exists empleados_prueba
+fi
 # The page runs in a culture whose short dates put the day first (es-MX: dd/MM/yyyy).
 LANG=es_MX.UTF-8 DB=empleados_prueba ./start.sh &
 trap 'kill $! 2>/dev/null; wait' EXIT
