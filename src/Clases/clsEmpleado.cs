@@ -63,11 +63,10 @@ namespace WebApplication3.Clases
                 sqlCommand.Parameters.Add(new SqlParameter("@ApMaterno", stApM));
                 // Salary text is parsed in the current culture, so "1,500.50" and "1.500,50" read
                 // differently by locale; bad text throws FormatException.
-                sqlCommand.Parameters.Add(new SqlParameter("@Sueldo", Convert.ToDouble(Convert.ToDouble(stMon))));
-                String fecha = stDate;
+                sqlCommand.Parameters.Add(new SqlParameter("@Sueldo", Convert.ToDouble(stMon)));
                 // Parsed in the culture that wrote the string; dt, not the string, is what gets
                 // sent, so the database's own date order doesn't matter. Bad text throws.
-                DateTime dt = Convert.ToDateTime(fecha);
+                DateTime dt = Convert.ToDateTime(stDate);
                 sqlCommand.Parameters.Add(new SqlParameter("@FecNac", dt));
                 sqlCommand.Parameters.Add(new SqlParameter("@Departamento", stDp));
                 // Output parameter of at most 100 varchar characters; longer messages from the
@@ -108,9 +107,8 @@ namespace WebApplication3.Clases
                 sqlCommand.Parameters.Add(new SqlParameter("@Nombre", stNombre));
                 sqlCommand.Parameters.Add(new SqlParameter("@ApPaterno", stApP));
                 sqlCommand.Parameters.Add(new SqlParameter("@ApMaterno", stApM));
-                sqlCommand.Parameters.Add(new SqlParameter("@Sueldo", Convert.ToDouble(Convert.ToDouble(stMon))));
-                String fecha=stDate;
-                DateTime dt = Convert.ToDateTime(fecha);
+                sqlCommand.Parameters.Add(new SqlParameter("@Sueldo", Convert.ToDouble(stMon)));
+                DateTime dt = Convert.ToDateTime(stDate);
                 sqlCommand.Parameters.Add(new SqlParameter("@FecNac", dt));
                 sqlCommand.Parameters.Add(new SqlParameter("@Departamento", stDp));
                 sqlParameter = new SqlParameter();
