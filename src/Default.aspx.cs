@@ -82,7 +82,7 @@ namespace WebApplication3
             ApPaterno.Text = "";
             ApMaterno.Text = "";
             Money.Text = "";
-            Calendar1.SelectedDate = (DateTime.Today);
+            Calendar1.SelectedDate = DateTime.Today;
             cargarDepartamentos();
         }
 
